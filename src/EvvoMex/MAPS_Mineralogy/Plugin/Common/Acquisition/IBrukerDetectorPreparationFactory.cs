@@ -1,0 +1,7 @@
+namespace Maps.Mineralogy.Plugin.Common.Acquisition
+{
+    public interface IBrukerDetectorPreparationFactory
+    {
+        IBrukerDetectorPreparation Create();
+    }
+}

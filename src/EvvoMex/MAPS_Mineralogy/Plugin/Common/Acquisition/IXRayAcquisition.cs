@@ -1,0 +1,7 @@
+namespace Maps.Mineralogy.Plugin.Common.Acquisition
+{
+    public interface IXRayAcquisition
+    {
+        void Run(IXRayAcquisitionProgressTracker xRayAcquisitionProgressTracker);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maps.Mineralogy.Plugin.Common.Acquisition
+{
+    public class XRayHeaderInfo
+    {
+        public string DetectorType { get; set; }
+    }
+}

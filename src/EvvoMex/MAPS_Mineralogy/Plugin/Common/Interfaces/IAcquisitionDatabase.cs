@@ -1,0 +1,6 @@
+namespace Maps.Mineralogy.Plugin.Common.Interfaces
+{
+    public interface IAcquisitionDatabase
+    {
+    }
+}

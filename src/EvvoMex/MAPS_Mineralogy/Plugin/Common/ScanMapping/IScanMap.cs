@@ -1,0 +1,9 @@
+namespace Maps.Mineralogy.Plugin.Common.ScanMapping
+{
+    public interface IScanMap
+    {
+        List<XRayCoordinate> Points { get; }
+
+        void Start(CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Maps.Mineralogy.Plugin.Common
+{
+    public enum SystemType
+    {
+        Quanta,
+        Helios
+    }
+}

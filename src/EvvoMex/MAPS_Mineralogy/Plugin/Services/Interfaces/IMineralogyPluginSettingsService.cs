@@ -1,0 +1,7 @@
+namespace Maps.Mineralogy.Plugin.Services.Interfaces
+{
+    public interface IMineralogyPluginSettingsService
+    {
+        MineralogyPluginSettings Settings { get; }
+    }
+}

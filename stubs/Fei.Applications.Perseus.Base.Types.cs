@@ -1,0 +1,4 @@
+// Stands in for the Perseus base types.
+namespace Fei.Applications.Perseus.Base.Types;
+
+public record struct Length(double Micrometers);

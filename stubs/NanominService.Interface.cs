@@ -1,0 +1,13 @@
+// Stands in for the Nanomin service's interfaces: the members the plugin calls.
+namespace NanominService.Interface;
+
+public interface INanominService
+{
+    string GetMreDbHash();
+
+    Stream GetMreDb();
+}
+
+public interface ILogService
+{
+}
