@@ -95,7 +95,7 @@ namespace Maps.Mineralogy.Plugin.Services
             {
                 Thread.Sleep(1000);
                 cancellationToken.ThrowIfCancellationRequested();
-                mineralogyLoggingService.Info($"Waiting for bruker service connection...");
+                mineralogyLoggingService.Info("Waiting for bruker service connection...");
             }
 
             try
@@ -146,7 +146,7 @@ namespace Maps.Mineralogy.Plugin.Services
 
                         if (mreDatabaseService.IsRecipeLongCount(recipe))
                         {
-                            mineralogyLoggingService.Info($"Starting long count acquisition...");
+                            mineralogyLoggingService.Info("Starting long count acquisition...");
                             xRayProcessor.StopNotifyingProgress();
                             using (IXRayAcquisitionProgressTracker xRayAcquisitionProgressTracker =
                                 xRayAcquisitionProgressTrackerFactory.Create("Acquiring Long Count X-Rays:",
