@@ -28,7 +28,7 @@ namespace Maps.Mineralogy.Plugin.Simulation
         private XRaySpectrum MockSpectrum()
         {
             var spectrum = elementalSpectra[rand.Next(elementalSpectra.Length)];
-            var rtn = new XRaySpectrum() {
+            return new XRaySpectrum() {
                 CalibrationAbs = 1.0,
                 CalibrationLin = spectrum.EnergyPerChannelKeV,
                 SigmaAbs = 1.0,
@@ -38,8 +38,6 @@ namespace Maps.Mineralogy.Plugin.Simulation
                 ChannelData = spectrum.ChannelCounts.Select(x=>(int)x).ToArray(),
                 ChannelOffset = 96
             };
-            
-            return rtn;
         }
 
         public void CloseClient()
@@ -140,7 +138,6 @@ namespace Maps.Mineralogy.Plugin.Simulation
             bool channel1Enabled,
             bool channel2Enabled)
         {
-            channel2Enabled = true;
         }
 
         public void ImageSetPoint(int x,
@@ -150,7 +147,6 @@ namespace Maps.Mineralogy.Plugin.Simulation
 
         public void OpenClient(String server, String username, String password, bool startNew, bool showGui)
         {
-            showGui = false;
         }
 
         public String QueryServers()
@@ -174,20 +170,17 @@ namespace Maps.Mineralogy.Plugin.Simulation
 
         public List<XRaySpectrum> StartPointListMeasurementEx(Int32 SPU, Int32 segmentCount, XRayCoordinate[] xrayCoordinates, Int32 collectionTimeMilliseconds)
         {
-            var rtn = new List<XRaySpectrum>();
+            var spectra = new List<XRaySpectrum>();
             foreach(var i in Enumerable.Range(0, xrayCoordinates.Length))
             {
-                var xrayMes = MockSpectrum();
-                rtn.Add(xrayMes);
+                spectra.Add(MockSpectrum());
             }
 
-            var app = mineralogyPluginSettingsService.Settings;
-
-            if (app.SimulateBrukerEdsDwellTime)
+            if (mineralogyPluginSettingsService.Settings.SimulateBrukerEdsDwellTime)
             {
                 System.Threading.Thread.Sleep(collectionTimeMilliseconds * xrayCoordinates.Length);
             }
-            return rtn;
+            return spectra;
         }
 
         public void StartSpectrumLifeTimeMeasurement(Int32 SPU, Int32 liveTime)
